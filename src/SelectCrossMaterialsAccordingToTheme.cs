@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class SelectCrossMaterialsAccordingToTheme : MonoBehaviour
+{
+    [SerializeField]
+    private MeshRenderer[] centerRenderers;
+
+    [SerializeField]
+    private MeshRenderer[] sideRenderers;
+
+    [SerializeField]
+    private FloorMaterialSelector floorMaterialSelector;
+
+    private void OnEnable()
+    {
+        setMaterialTo( centerRenderers, floorMaterialSelector.GetCrossCenterMaterialForTheme( PatternSystem.instance.CurrentThemeId ) );
+        setMaterialTo( sideRenderers, floorMaterialSelector.GetCrossSideMaterialForTheme( PatternSystem.instance.CurrentThemeId ) );
+    }
+
+    private void setMaterialTo( MeshRenderer[] renderers, Material material )
+    {
+        for ( int i = 0; i < renderers.Length; i++ )
+        {
+            renderers[ i ].material = material;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SelectFloorMaterialAccordingToTheme : MonoBehaviour
+{
+    private void OnEnable()
+    {
+    }
+}
