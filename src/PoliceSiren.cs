@@ -48,7 +48,7 @@ public class PoliceSiren : MonoBehaviour
 			Shader.SetGlobalVector("_QOffset_Flare", SettingMaterial.instance.offset);
 		}
 
-		if ((enable && GameAttribute.gameAttribute.isPlaying &&((item != null && item.itemType == Item.TypeItem.Obstacle_Barricade) || ((transform.position - GameController.instace.GetPlayerController().transform.position).magnitude <= distOn)))
+		if ((enable && GameAttribute.gameAttribute.isPlaying &&((item != null && item.itemType == Item.TypeItem.Obstacle_Barricade) || ((transform.position - GameController.Instance.GetPlayerController().transform.position).magnitude <= distOn)))
 		    || (IsEnemyFollow() && MainMenuSceneController.Instance.IsEnemyAnimation()))
 		{
         if (!sirena.isPlaying)

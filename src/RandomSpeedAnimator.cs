@@ -14,7 +14,7 @@ public class RandomSpeedAnimator : MonoBehaviour
 	
 	void Update () 
 	{
-		if(GameController.instace.IsPlaying())
+		if(GameController.Instance.IsPlaying())
 		{
 			if(SettingMaterial.instance.IsNight())
 			{

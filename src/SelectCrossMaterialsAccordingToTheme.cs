@@ -13,8 +13,8 @@ public class SelectCrossMaterialsAccordingToTheme : MonoBehaviour
 
     private void OnEnable()
     {
-        setMaterialTo( centerRenderers, floorMaterialSelector.GetCrossCenterMaterialForTheme( PatternSystem.instance.CurrentThemeId ) );
-        setMaterialTo( sideRenderers, floorMaterialSelector.GetCrossSideMaterialForTheme( PatternSystem.instance.CurrentThemeId ) );
+        setMaterialTo( centerRenderers, floorMaterialSelector.GetCrossCenterMaterialForTheme( PatternSystem.Instance.CurrentThemeId ) );
+        setMaterialTo( sideRenderers, floorMaterialSelector.GetCrossSideMaterialForTheme( PatternSystem.Instance.CurrentThemeId ) );
     }
 
     private void setMaterialTo( MeshRenderer[] renderers, Material material )

@@ -20,7 +20,7 @@ public class SkySelectorByTheme : MonoBehaviour
 
     private void Start()
     {
-        PatternSystem.instance.OnLoadingComplete += initSkySettings;
+        PatternSystem.Instance.OnLoadingComplete += initSkySettings;
         GameController.Instance.OnPlayerUsedSaveMe += onPlayerUsedSaveMe;
         GameController.Instance.OnPlay += onPlay;
         GameController.Instance.OnGameFinished += initSkySettings;
