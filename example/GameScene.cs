@@ -115,7 +115,6 @@ public class GameScene
         s.GroundRamp.transform.localRotation = Quaternion.Euler(new Vector3(-20, 0, 0));
         s.Platform = ramp(ramps, "Platform", new Vector3(0, 1.5f, 5), new Vector3(0, 0.25f, 0), new Vector3(2, 0.5f, 6));
         s.Platform.groundPlatform = true;
-        s.Platform.transform.localScale = new Vector3(1, 2, 1);
         s.RampIni = ramp(ramps, "RampIni", new Vector3(0, 0, -2), Vector3.zero, new Vector3(2, 1, 1));
         s.RampIni.ini = true;
         s.RampFin = ramp(ramps, "RampFin", new Vector3(0, 0, 8), Vector3.zero, new Vector3(2, 1, 1));
@@ -196,7 +195,7 @@ public class GameScene
 
     private static Material[] materials(string name)
     {
-        return Enumerable.Range(0, 2).Select(i => new Material { name = name + i }).ToArray();
+        return Enumerable.Range(0, 3).Select(i => new Material { name = name + i }).ToArray();
     }
 
     private static SkySelectorByTheme.SkySettings sky(float r, float g, float b, string texture)
