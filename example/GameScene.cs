@@ -151,10 +151,15 @@ public class GameScene
         return s;
     }
 
-    // Sets a field, private or not, as the engine does from the scene.
+    // Sets a field, private or not, as the engine does from the scene; Get reads one back.
     public static void Set(object target, string field, object value)
     {
         target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+    }
+
+    public static T Get<T>(object target, string field)
+    {
+        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
     }
 
     private static T add<T>(GameObject gameObject, params object[] fields) where T : Component
@@ -177,8 +182,7 @@ public class GameScene
 
     private static GameObject particleChild(CharacterParticlesPool pool, string prefabField, string name)
     {
-        GameObject prefab = (GameObject)typeof(CharacterParticlesPool).GetField(prefabField, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pool);
-        GameObject child = make(name, prefab.transform, Vector3.zero);
+        GameObject child = make(name, Get<GameObject>(pool, prefabField).transform, Vector3.zero);
         child.AddComponent<ParticleSystem>();
         return child;
     }

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -12,19 +11,14 @@ public class ParticlesTests
 
     private CharacterParticlesPool pool { get { return s.Pool; } }
 
-    public static T Get<T>(object target, string field)
-    {
-        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
-    }
-
     private Transform anchor(string name)
     {
-        return Get<Transform>(s.Particles, name);
+        return GameScene.Get<Transform>(s.Particles, name);
     }
 
     private GameObject[] effects()
     {
-        return Array.ConvertAll(GameScene.Effects, e => Get<GameObject>(pool, e));
+        return Array.ConvertAll(GameScene.Effects, e => GameScene.Get<GameObject>(pool, e));
     }
 
     [Fact]

@@ -173,7 +173,7 @@ public class SceneTests
     public void RandomSpeedAnimatorDoublesAtNightWhilePlayingAndHalvesByDayInTheMenu()
     {
         Engine.Step(0.1f);
-        float speed = ParticlesTests.Get<float>(s.RandomAnimator.GetComponent<RandomSpeedAnimator>(), "speed");
+        float speed = GameScene.Get<float>(s.RandomAnimator.GetComponent<RandomSpeedAnimator>(), "speed");
         Assert.InRange(speed, 0.8f, 1.2f);
         Assert.Equal(speed / 2, s.RandomAnimator.speed);
         GameScene.Set(s.Setting, "night", true);
