@@ -82,25 +82,25 @@ public class CharacterParticlesPool : MonoBehaviour
     {
         instance = this;
 
-        startNitro = Instantiate(startNitroPrefab, transform.position, startNitroPrefab.transform.rotation) as GameObject;
-        nitro = Instantiate(nitroPrefab, transform.position, nitroPrefab.transform.rotation) as GameObject;
-        sidecrashObstacle = Instantiate(sidecrashObstaclePrefab, transform.position, sidecrashObstaclePrefab.transform.rotation) as GameObject;
-        sidecrashCar = Instantiate(sidecrashCarPrefab, transform.position, sidecrashCarPrefab.transform.rotation) as GameObject;
-        crashNitro = Instantiate(crashNitroPrefab, transform.position, crashNitroPrefab.transform.rotation) as GameObject;
-        coin = Instantiate(coinPrefab, transform.position, coinPrefab.transform.rotation) as GameObject;
-        bill = Instantiate(billPrefab, transform.position, billPrefab.transform.rotation) as GameObject;
-        billFall = Instantiate(billFallPrefab, transform.position, billFallPrefab.transform.rotation) as GameObject;
-        item = Instantiate(itemPrefab, transform.position, itemPrefab.transform.rotation) as GameObject;
-        fallRamp = Instantiate(fallRampPrefab, transform.position, fallRampPrefab.transform.rotation) as GameObject;
-        initialSkid = Instantiate(initialSkidPrefab, transform.position, initialSkidPrefab.transform.rotation) as GameObject;
-        shield = Instantiate(shieldPrefab, transform.position, shieldPrefab.transform.rotation) as GameObject;
-        coinBag = Instantiate(coinBagPrefab, transform.position, coinBagPrefab.transform.rotation) as GameObject;
-        enemyHitCoins = Instantiate(enemyHitCoinsPrefab, transform.position, enemyHitCoinsPrefab.transform.rotation) as GameObject;
-        enemyXlHitCoins = Instantiate(enemyXlHitCoinsPrefab, transform.position, enemyXlHitCoinsPrefab.transform.rotation) as GameObject;
-        enemyCoin = Instantiate(enemyCoinPrefab, transform.position, enemyCoinPrefab.transform.rotation) as GameObject;
-        brokenShield = Instantiate(brokenShieldPrefab, transform.position, brokenShieldPrefab.transform.rotation) as GameObject;
-        temporaryShield = Instantiate(temporaryShieldPrefab, transform.position, temporaryShieldPrefab.transform.rotation) as GameObject;
-        magnet = Instantiate(magnetPrefab, transform.position, magnetPrefab.transform.rotation) as GameObject;
+        startNitro = Instantiate(startNitroPrefab, transform.position, startNitroPrefab.transform.rotation);
+        nitro = Instantiate(nitroPrefab, transform.position, nitroPrefab.transform.rotation);
+        sidecrashObstacle = Instantiate(sidecrashObstaclePrefab, transform.position, sidecrashObstaclePrefab.transform.rotation);
+        sidecrashCar = Instantiate(sidecrashCarPrefab, transform.position, sidecrashCarPrefab.transform.rotation);
+        crashNitro = Instantiate(crashNitroPrefab, transform.position, crashNitroPrefab.transform.rotation);
+        coin = Instantiate(coinPrefab, transform.position, coinPrefab.transform.rotation);
+        bill = Instantiate(billPrefab, transform.position, billPrefab.transform.rotation);
+        billFall = Instantiate(billFallPrefab, transform.position, billFallPrefab.transform.rotation);
+        item = Instantiate(itemPrefab, transform.position, itemPrefab.transform.rotation);
+        fallRamp = Instantiate(fallRampPrefab, transform.position, fallRampPrefab.transform.rotation);
+        initialSkid = Instantiate(initialSkidPrefab, transform.position, initialSkidPrefab.transform.rotation);
+        shield = Instantiate(shieldPrefab, transform.position, shieldPrefab.transform.rotation);
+        coinBag = Instantiate(coinBagPrefab, transform.position, coinBagPrefab.transform.rotation);
+        enemyHitCoins = Instantiate(enemyHitCoinsPrefab, transform.position, enemyHitCoinsPrefab.transform.rotation);
+        enemyXlHitCoins = Instantiate(enemyXlHitCoinsPrefab, transform.position, enemyXlHitCoinsPrefab.transform.rotation);
+        enemyCoin = Instantiate(enemyCoinPrefab, transform.position, enemyCoinPrefab.transform.rotation);
+        brokenShield = Instantiate(brokenShieldPrefab, transform.position, brokenShieldPrefab.transform.rotation);
+        temporaryShield = Instantiate(temporaryShieldPrefab, transform.position, temporaryShieldPrefab.transform.rotation);
+        magnet = Instantiate(magnetPrefab, transform.position, magnetPrefab.transform.rotation);
 
         fallRampSecond = fallRamp.transform.GetChild(0).gameObject;
 
