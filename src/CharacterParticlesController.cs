@@ -402,7 +402,7 @@ public class CharacterParticlesController : MonoBehaviour
     public void EnableEnemyCoin(Vector3 pos)
     {
         CharacterParticlesPool.Instance.EnemyCoin.SetActive(true);
-        enemyCoinPosition.position = new Vector3(pos.x, pos.y, pos.z);
+        enemyCoinPosition.position = pos;
 
         StartCoroutine(DisableParticle(CharacterParticlesPool.Instance.EnemyCoin, enemyCoinDuration));
     }
@@ -462,8 +462,8 @@ public class CharacterParticlesController : MonoBehaviour
     private static void setParticlePosition(GameObject particle, Transform particlePosition)
     {
         particle.transform.parent = particlePosition;
-        particle.transform.localPosition = new Vector3(0, 0, 0);
-        particle.transform.localScale = new Vector3(1, 1, 1);
+        particle.transform.localPosition = Vector3.zero;
+        particle.transform.localScale = Vector3.one;
     }
 
 }

@@ -64,7 +64,7 @@ public class Ramp : MonoBehaviour
 			box = GetComponent<BoxCollider>();
 		}
 
-		return new Vector3( box.bounds.max.x, box.bounds.max.y, box.bounds.max.z );
+		return box.bounds.max;
 	}
 	
 	public Vector3 GetBoxMin( BoxCollider box = null )
@@ -74,7 +74,7 @@ public class Ramp : MonoBehaviour
 			box = GetComponent<BoxCollider>();
 		}
 
-		return new Vector3( box.bounds.min.x, box.bounds.min.y, box.bounds.min.z );
+		return box.bounds.min;
 	}
 	
 	public Vector3 GetGroundRampMax()
