@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 
-// The start: builds the scene and plays a short run, doing the engine's part (frames, physics and editor
+// Builds the scene and plays a short run, doing the engine's part (frames, physics and editor
 // messages); each line is read back from the scene's objects.
 public static class Program
 {

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The scene's other jobs: sirens, sounds, animations, ramps, themes, sky and tunnels.
+// The scene's other parts: sirens, sounds, animations, ramps, themes, sky and tunnels.
 public class SceneTests
 {
     private readonly GameScene s = GameScene.Build();
